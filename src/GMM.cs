@@ -324,7 +324,7 @@ public class GMM : MonoBehaviour {
 	public void CreateNormalBoxesAtStart(){
 
 		// Fills every grid cell at start; cubes all spawn at startCubepos and init2 receives the
-		// row, the column and the target cell centre.
+		// column, the row and the target cell centre.
 		for (int i = 0; i < grideboxes1.Length; i++) {
 		
 			for (int j = 0; j < grideboxes1[i].Boundbox.Length; j++) {
@@ -335,7 +335,7 @@ public class GMM : MonoBehaviour {
 				}
 				boxesPool.Remove (gmtst);
 				gmtst.transform.position = startCubepos;
-				gmtst.GetComponent<BoxRandomColor> ().init2 (j, i, grideboxes1[i].Boundbox[j].center);
+				gmtst.GetComponent<BoxRandomColor> ().init2 (i, j, grideboxes1[i].Boundbox[j].center);
 			}
 		}
 	

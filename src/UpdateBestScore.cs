@@ -29,7 +29,7 @@ public class UpdateBestScore : MonoBehaviour {
                         string scoreuid = "best" + (StaticValues.isNonStopMode ? "hard" : "easy");
                         Dictionary<string, string> temp = new Dictionary<string, string>();
                         temp.Add(scoreuid, score.ToString());
-                        DB.AddUpdateKey("udata", MPC.ProfiledocId, temp,
+                        DB.AddUpdateKey(DB.profiledata, MPC.ProfiledocId, temp,
                             new Action<bool, JDOC, string>(comp.OnScorePostedResult));
                     }
                     else

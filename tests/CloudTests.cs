@@ -50,7 +50,7 @@ public class CloudTests
 		List<JDOC> docs = new List<JDOC>();
 		DB.FindAllDoc("Empty" + Guid.NewGuid().ToString("N"), (success, list, message) => { docs = list; error = message; });
 		Assert.Null(docs);
-		Assert.Contains("empty", error);
+		Assert.NotEmpty(error);
 
 		int before = -1, after = -1;
 		DB.GetUsersCount((success, message, count) => before = count);

@@ -44,7 +44,7 @@ public class GameplayTests
 		Assert.True(gmm.waitTime < 0.5f);
 		Assert.DoesNotContain('.', Driver.Grid()[0]);
 
-		gmm.liveCubes.ForEach(cube => cube.name = "1");
+		gmm.liveCubes.ForEach(cube => { cube.name = "1"; cube.tag = "box"; });
 		Driver.Cube(0, 0).name = Driver.Cube(1, 0).name = "0";
 		int live = gmm.liveCubes.Count;
 		Driver.Run("tap 0 0");
@@ -57,14 +57,15 @@ public class GameplayTests
 	}
 
 	[Theory]
-	[InlineData(0, 40, "tap 4 6")]
-	[InlineData(3, 56, "tap 4 6")]
-	[InlineData(2, 104, "wait 0.4")]
-	public void LineAndSurroundBonusesClearTheirCellsScoreAndRefill(int type, int score, string clearedAfter)
+	[InlineData(0, 40, "tap 4 6", "LineEffect", 9)]
+	[InlineData(3, 56, "tap 4 6", "LineEffect", 13)]
+	[InlineData(2, 104, "wait 0.4", "SplatEffect", 1)]
+	public void LineAndSurroundBonusesClearTheirCellsScoreAndRefill(int type, int score, string clearedAfter, string effect, int effects)
 	{
 		GMM gmm = Driver.NormalGame();
 		AddBonus(4, 6, type);
 		Driver.Run("tap 4 6", clearedAfter);
+		Assert.Equal(effects, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith(effect)));
 		for (int c = 0; c < 9; c++)
 			for (int r = 0; r < 13; r++)
 			{
@@ -157,7 +158,7 @@ public class GameplayTests
 		Assert.Equal(grid, string.Concat(Driver.Grid()));
 		Assert.Equal(live, gmm.liveCubes.Count);
 
-		Driver.Run("click No");
+		Assert.DoesNotContain("Message", Driver.Run("click No"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(gmm.bgmusicSound.isPlaying);
 		Assert.Contains("scene CandyHome", Driver.Run("back", "click Yes"));

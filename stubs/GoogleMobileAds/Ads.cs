@@ -3,6 +3,10 @@
 using System;
 using UnityEngine;
 
+// A blank ad never fails, pays a reward, starts a video or leaves the app, so those events are
+// never raised.
+#pragma warning disable CS0067
+
 namespace GoogleMobileAds.Api
 {
 	public class AdRequest

@@ -153,7 +153,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool awoken, started;
+		internal bool awoken, started, enabledNow;
 	}
 
 	public class MonoBehaviour : Behaviour

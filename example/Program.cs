@@ -89,10 +89,11 @@ public static class Program
 		if (gmm == null)
 			return;
 		output.WriteLine("grid");
+		BoxRandomColor[] boxes = UnityEngine.Object.FindObjectsOfType<BoxRandomColor>();
 		for (int row = gmm.grideboxes1[0].Boundbox.Length - 1; row >= 0; row--)
 		{
 			char[] cells = new string('.', gmm.grideboxes1.Length).ToCharArray();
-			foreach (BoxRandomColor box in UnityEngine.Object.FindObjectsOfType<BoxRandomColor>())
+			foreach (BoxRandomColor box in boxes)
 				for (int col = 0; col < cells.Length; col++)
 					if (gmm.grideboxes1[col].Boundbox[row].Contains(box.transform.position))
 						cells[col] = box.CompareTag("lifebonus") && box.bonusItem != null ? "HCSV"[box.bonusItem.GetComponent<Bonus>().BonusType] : box.name[0];

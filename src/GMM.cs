@@ -349,9 +349,9 @@ public class GMM : MonoBehaviour {
 				// waitTime seconds.
 				while (isGameStarted && !isGameOver) {
 					if (StaticValues.gameType == 1) {
-						// The loop ends only when init empties xposListIndexes; if init does not
-						// draw a column this never finishes.
-						while (xposListIndexes.Count > 0) {
+						// The first draw refills an empty position bag, and the loop ends when init
+						// has emptied it again, so each row drops one cube per column.
+						do {
 							GameObject gmtst = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
 							if (!liveCubes.Contains (gmtst)) {
 								liveCubes.Add (gmtst);
@@ -360,7 +360,7 @@ public class GMM : MonoBehaviour {
 							gmtst.transform.position = startCubepos;
 							gmtst.GetComponent<BoxRandomColor> ().init ();
 							yield return new WaitForSeconds (0.035f);
-						}
+						} while (xposListIndexes.Count > 0);
 						yield return new WaitForSeconds (boxCreationSpeed2);
 
 
@@ -481,8 +481,8 @@ public class GMM : MonoBehaviour {
 			LineDetroyer.Init (destroyedCubes, this);
 			destroyedCubes = new List<Collider> ();
 		}
-		// The extra 1 counts the tapped bonus cube itself.
-		ScoreCalculation (totalScore+1 );
+		// destroyedCubes started with the tapped bonus cube, so it is already counted.
+		ScoreCalculation (totalScore );
 
 		if (tmpt.Count > 0) {
 			StartCoroutine (CreateBoxesNormalMode (tmpt));
@@ -637,7 +637,7 @@ public class GMM : MonoBehaviour {
 			}
 			LineDetroyer.Init (destroyedCubes, this);
 		}
-		ScoreCalculation (totalScore+1 );
+		ScoreCalculation (totalScore );
 
 		if (tmpt.Count > 0) {
 			StartCoroutine (CreateBoxesNormalMode (tmpt));

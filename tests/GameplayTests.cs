@@ -54,11 +54,18 @@ public class GameplayTests
 		string screen = Driver.Run("wait 120");
 		Assert.True(GMM.isGameOver);
 		Assert.Contains("text FinalScore: Score : 2\n", screen);
+
+		Driver.Boot();
+		StaticValues.gameType = 1;
+		Driver.Run("click Play", "wait 3");
+		int dropped = Driver.Gmm.liveCubes.Count;
+		StaticValues.gameType = 0;
+		Assert.Equal(18, dropped);
 	}
 
 	[Theory]
-	[InlineData(0, 40, "tap 4 6", "LineEffect", 9)]
-	[InlineData(3, 56, "tap 4 6", "LineEffect", 13)]
+	[InlineData(0, 18, "tap 4 6", "LineEffect", 9)]
+	[InlineData(3, 52, "tap 4 6", "LineEffect", 13)]
 	[InlineData(2, 104, "wait 0.4", "SplatEffect", 1)]
 	public void LineAndSurroundBonusesClearTheirCellsScoreAndRefill(int type, int score, string clearedAfter, string effect, int effects)
 	{
@@ -177,10 +184,14 @@ public class GameplayTests
 		Assert.Contains("ads: destroy banner", Driver.Log.ToString());
 
 		Driver.Run("click Play");
+		ADMb.ShoBannerAd();
+		Driver.Run("wait 0.1");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<BannerAd>());
 		Driver.Gmm.OnGameOver();
 		Driver.Run("wait 0.1");
 		Assert.Null(Driver.Find<BannerAd>());
 		Assert.Contains("ads: show interstitial", Driver.Log.ToString());
+		Assert.Contains("ads: destroy interstitial", Driver.Log.ToString());
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Driver.Log.ToString(), "ads: load interstitial").Count);
 		Assert.NotNull(Driver.Find<FullBanner>());
 	}

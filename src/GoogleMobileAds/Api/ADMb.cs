@@ -56,6 +56,7 @@ public class ADMb : MonoBehaviour
 		{
 			ADMb me = gmobj.GetComponent<ADMb>();
 
+			HideBanner();
 			GameObject adObj = new GameObject("BannerAd");
 			me.banner = adObj.AddComponent<BannerAd>();
 			me.banner.isTesting = me.isTesting;
@@ -300,6 +301,11 @@ public class FullBanner : MonoBehaviour
 	public void DestroyThis()
 	{
 		Destroy(gameObject);
+	}
+
+	private void OnDestroy()
+	{
+		interstitial.Destroy();
 	}
 	public void Show(bool loadandshow)
 	{

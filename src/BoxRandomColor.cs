@@ -81,7 +81,7 @@ public class BoxRandomColor : MonoBehaviour
 									"VerticalBonus"
 				};
 				
-				GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
+				GameObject go = Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
 				
 				go.transform.SetParent(transform);
 				
@@ -111,7 +111,7 @@ public class BoxRandomColor : MonoBehaviour
 									"SurroundBonus",
 									"VerticalBonus"
 				};
-					GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
+					GameObject go = Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
 
 					go.transform.SetParent(transform);
 
@@ -228,7 +228,7 @@ public class BoxRandomColor : MonoBehaviour
 								"VerticalBonus"
 			};
 			
-			GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
+			GameObject go = Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
 			
 			go.transform.SetParent(transform);
 			
@@ -259,7 +259,7 @@ public class BoxRandomColor : MonoBehaviour
 									"VerticalBonus"
 				};
 				
-				GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
+				GameObject go = Instantiate(Resources.Load<GameObject>("BonusBlaster/"+bonustype[ran]));
 				
 				go.transform.SetParent(transform);
 				

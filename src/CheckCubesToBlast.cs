@@ -75,7 +75,7 @@ public class CheckCubesToBlast : MonoBehaviour {
 
 			if (!StaticValues.isSoundMute)
 			{
-				GameObject goo = (GameObject)Instantiate(gmm.cubeCrushAudio);
+				GameObject goo = Instantiate(gmm.cubeCrushAudio);
 				goo.SetActive(true);
 				goo.GetComponent<AudioSource>().Play();
 				Destroy(goo, goo.GetComponent<AudioSource>().clip.length);

@@ -19,7 +19,7 @@ public class ClickSound : MonoBehaviour
         {
             if (soundobj == null)
             {
-                soundobj = (GameObject)Instantiate(Resources.Load<GameObject>("Click"));
+                soundobj = Instantiate(Resources.Load<GameObject>("Click"));
                 DontDestroyOnLoad(soundobj);
             }
 

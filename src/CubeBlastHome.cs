@@ -65,7 +65,7 @@ public class CubeBlastHome : MonoBehaviour
         }
         else
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("LifeOver"));
+            GameObject go = Instantiate(Resources.Load<GameObject>("LifeOver"));
             go.name = "LifeTimer";
 
         }

@@ -62,7 +62,7 @@ public class CubeGameOverScreen : MonoBehaviour
 			GMM.isGameStarted = true;
 			Application.LoadLevel (Application.loadedLevelName);
 		}else{
-			GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("LifeOver"));
+			GameObject go = Instantiate(Resources.Load<GameObject>("LifeOver"));
 			go.name = "LifeTimer";
 			
 		}

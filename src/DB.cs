@@ -88,7 +88,7 @@ public static class DB
 	{
 		get
 		{
-			return (StorageService)App42API.BuildStorageService();	
+			return App42API.BuildStorageService();	
 		}
 	}
 	/// <summary>
@@ -239,7 +239,7 @@ public class DBCallBack : App42CallBack
 	{
 		Storage objStorage = (Storage)response;
 		// Only the first document is kept; any further matches are ignored.
-		JDOC jd=new JDOC(new List<Storage.JSONDocument>(objStorage.GetJsonDocList())[0]);
+		JDOC jd=new JDOC(objStorage.GetJsonDocList()[0]);
 		if ( listener!=null)
 			listener(true,jd,"success");
 	}
@@ -271,7 +271,7 @@ public class DBCallBack2 : App42CallBack
 	public void OnSuccess(object response)
 	{
 		Storage objStorage = (Storage)response;
-		JDOC jd=new JDOC(new List<Storage.JSONDocument>(objStorage.GetJsonDocList())[0]);
+		JDOC jd=new JDOC(objStorage.GetJsonDocList()[0]);
 		if ( listener!=null) {
 			jd.success=true;
 			listener(jd);

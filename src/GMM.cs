@@ -759,7 +759,7 @@ public class GMM : MonoBehaviour {
 		// The bonus cube's name is parsed as its colour index, so it must be a number within
 		// splatEffects.
 		int indx = int.Parse (cl.name);
-		GameObject se = Instantiate (splatEffects [indx]) as GameObject;
+		GameObject se = Instantiate (splatEffects [indx]);
 		se.transform.position = cl.transform.position;
 		se.gameObject.SetActive (true);
 		Destroy (se, 1.5f);
@@ -809,7 +809,7 @@ public class GMM : MonoBehaviour {
 					swash.GetComponent<AudioSource> ().volume = UnityEngine.Random.Range (0.5f, 1);
 					Destroy (swash, swash.GetComponent<AudioSource> ().clip.length);
 				}
-				GameObject ef = Instantiate (effects1 [indx]) as GameObject;
+				GameObject ef = Instantiate (effects1 [indx]);
 				ef.transform.position = cl.transform.position;
 				// Each effect flies from the bonus cube to one matching cube; vtr and ltobj are
 				// filled together, so their indexes line up.

@@ -25,7 +25,7 @@ public class POPUPs : MonoBehaviour
 
 	static POPUPs Open(string text, bool isYesNo)
 	{
-		POPUPs popup = ((GameObject)Instantiate (Resources.Load<GameObject> ("POPUPs"))).GetComponent<POPUPs> ();
+		POPUPs popup = Instantiate (Resources.Load<GameObject> ("POPUPs")).GetComponent<POPUPs> ();
 		popup.message.text = text;
 		popup.yes.gameObject.SetActive (isYesNo);
 		popup.no.gameObject.SetActive (isYesNo);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System;
 using UnityEngine;
 public class UpdateBestScore : MonoBehaviour {
 
@@ -30,7 +29,7 @@ public class UpdateBestScore : MonoBehaviour {
                         Dictionary<string, string> temp = new Dictionary<string, string>();
                         temp.Add(scoreuid, score.ToString());
                         DB.AddUpdateKey(DB.profiledata, MPC.ProfiledocId, temp,
-                            new Action<bool, JDOC, string>(comp.OnScorePostedResult));
+                            comp.OnScorePostedResult);
                     }
                     else
                     {

@@ -138,11 +138,8 @@ public class BoxRandomColor : MonoBehaviour
 	/// Puts a cube straight into a given column, row and position, already grounded and with no
 	/// bonus.
 	/// </summary>
-	public void init2(int xindxx, int yindxx, Vector3 possition)
+	public void init2(int column, int row, Vector3 position)
 	{
-		int xindex = 0;
-
-
 		hasLifeSaverBonus = false;
 		isGrounded = true;
 
@@ -163,28 +160,22 @@ public class BoxRandomColor : MonoBehaviour
 		transform.localScale = new Vector3(scrt.cubeWidth,scrt.cubeWidth,scrt.cubeWidth);
 		
 		GetComponent<Renderer>().material = Resources.Load<Material>("CubeMaterials/"+(ranindex).ToString());
-		Vector3 pos = transform.position;
-
-		pos.x = possition.x;
-
-		positionIndex = xindxx;
-		xindex = xindxx;
-		xIndex = xindex;
+		positionIndex = column;
+		xIndex = column;
 		
 
-		transform.position = possition;
+		transform.position = position;
 		GetComponent<Collider>().enabled = true;
 		gameObject.SetActive(true);
 
-		yIndex = yindxx;
+		yIndex = row;
 	}
 
 	/// <summary>
 	/// Same as init, but the caller picks the column and the position is left as it is.
 	/// </summary>
-	public void init3(int xindexxx)
+	public void init3(int column)
 	{
-		int xindex = 0;
 		hasLifeSaverBonus = false;
 		isGrounded = false;
 		
@@ -205,16 +196,15 @@ public class BoxRandomColor : MonoBehaviour
 		transform.localScale = new Vector3(scrt.cubeWidth,scrt.cubeWidth,scrt.cubeWidth);
 		
 		GetComponent<Renderer>().material = Resources.Load<Material>("CubeMaterials/"+(ranindex).ToString());
-		positionIndex = xindexxx;
-		xindex = xindexxx;
-		xIndex = xindex;
+		positionIndex = column;
+		xIndex = column;
 		GetComponent<Collider>().enabled = true;
 
 		gameObject.SetActive(true);
 		
 		if(scrt.LifeSaverBonusObj==null)
 		{
-		if (scrt.LifeSaverBonusIndex == xindex)
+		if (scrt.LifeSaverBonusIndex == column)
 		{
 			hasLifeSaverBonus = true;
 	

@@ -86,10 +86,7 @@ public class CheckCubesToBlast : MonoBehaviour {
             // Score uses the group size; a five-cube group passes 5.
             gmm.ScoreCalculation(sameColored.Count);
             // c.name is the material index given in init, so it parses as an int.
-            int intName = int.Parse(c.name);
-            
-            
-            List<GameObject> ge = gmm.instantEffects(intName, sameColored.Count);
+            List<GameObject> ge = gmm.instantEffects(int.Parse(c.name), sameColored.Count);
             
             for (int j = 0; j < sameColored.Count; j++)
             {

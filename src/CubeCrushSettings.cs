@@ -30,14 +30,12 @@ public class CubeCrushSettings : MonoBehaviour
         normalModeOn.SetActive(!StaticValues.isNonStopMode);
         hardModeOn.SetActive(StaticValues.isNonStopMode);
         hardModeOff.SetActive(!StaticValues.isNonStopMode);
-        bool din = StaticValues.isMusicMute;
-        isMusicMute = din;
-        musicOn.SetActive(!din);
-        musicOff.SetActive(din);
-        din = StaticValues.isSoundMute;
-        isSoundMute = din;
-        soundOn.SetActive(!din);
-        soundOff.SetActive(din);
+        isMusicMute = StaticValues.isMusicMute;
+        musicOn.SetActive(!isMusicMute);
+        musicOff.SetActive(isMusicMute);
+        isSoundMute = StaticValues.isSoundMute;
+        soundOn.SetActive(!isSoundMute);
+        soundOff.SetActive(isSoundMute);
     }
 
     /// <summary>

@@ -42,13 +42,11 @@ public class USERDETAIL
 	}
 	public USERDETAIL FromJSON(string json)
 	{
-		USERDETAIL m=JsonMapper.ToObject<USERDETAIL>(json);
-		return m;
+		return JsonMapper.ToObject<USERDETAIL>(json);
 	}
 	public string ToJSON()
 	{
-		string m=JsonMapper.ToJson(this);
-		return m;
+		return JsonMapper.ToJson(this);
 
 	}
 	

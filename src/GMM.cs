@@ -80,13 +80,9 @@ public class GMM : MonoBehaviour {
 
 		List<float> ypos = new List<float>();
 		float fixedz = baseObject.position.z;
-	float fixedy;
-			// First row centre sits half a cube above the top face of baseObject, so cubes rest on
-			// it rather than overlapping it.
-			fixedy = baseObject.position.y + baseObject.localScale.y/2 + cubeWidth/2;
-
-
-		float positionAt = fixedy;
+		// First row centre sits half a cube above the top face of baseObject, so cubes rest on
+		// it rather than overlapping it.
+		float positionAt = baseObject.position.y + baseObject.localScale.y/2 + cubeWidth/2;
 		bool isRunning = true;
 
 		while (isRunning) {
@@ -94,8 +90,7 @@ public class GMM : MonoBehaviour {
 			// so the top row always keeps at least half a cube of clearance below the limit.
 			if ((positionAt + cubeWidth) < upperLimit.position.y - cubeWidth/2) {
 				ypos.Add (positionAt);
-				fixedy = positionAt + cubeWidth;
-				positionAt = fixedy;
+				positionAt = positionAt + cubeWidth;
 			} else {
 				isRunning = false;
 			}
@@ -113,8 +108,7 @@ public class GMM : MonoBehaviour {
 			grideboxes1[i].Boundbox=new Bounds[ypos.Count];
 			for (int j = 0; j < ypos.Count; j ++) {
 				
-				Bounds boundboxGrid = new Bounds(new Vector3(xpos[i], ypos[j], fixedz),Vector3.one*cubeWidth);
-				grideboxes1[i].Boundbox[j]=boundboxGrid;
+				grideboxes1[i].Boundbox[j]=new Bounds(new Vector3(xpos[i], ypos[j], fixedz),Vector3.one*cubeWidth);
 			}
 
 		}
@@ -125,8 +119,7 @@ public class GMM : MonoBehaviour {
 			grideboxes2[j].Boundbox=new Bounds[xpos.Count];
 			for (int i = 0; i < xpos.Count; i++) {
 				
-				Bounds boundboxGrid = new Bounds(new Vector3(xpos[i], ypos[j], fixedz),Vector3.one*cubeWidth);
-				grideboxes2[j].Boundbox[i]=boundboxGrid;
+				grideboxes2[j].Boundbox[i]=new Bounds(new Vector3(xpos[i], ypos[j], fixedz),Vector3.one*cubeWidth);
 			}
 
 		}

@@ -170,10 +170,8 @@ public class StaticValues : MonoBehaviour
     {
         get
         {
-            DateTime Start = DateTime.UtcNow;
-            DateTime End = LIFEOVERTIME;
-            TimeSpan diff = End - Start;
-            return diff;
+            DateTime now = DateTime.UtcNow;
+            return LIFEOVERTIME - now;
         }
     }
 }

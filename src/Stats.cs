@@ -16,20 +16,11 @@ public class Stats : MonoBehaviour
         if (numberofCubes <= 3)
             tScore += numberofCubes;
         else if (numberofCubes > 3 && numberofCubes <= 6)
-        {
-            int temp = 3 + (numberofCubes - 3) * 2;
-            tScore += temp;
-        }
+            tScore += 3 + (numberofCubes - 3) * 2;
         else if (numberofCubes > 6 && numberofCubes <= 9)
-        {
-            int temp = 9 + (numberofCubes - 6) * 3;
-            tScore += temp;
-        }
+            tScore += 9 + (numberofCubes - 6) * 3;
         else if (numberofCubes > 9)
-        {
-            int temp = numberofCubes * 4;
-            tScore += temp;
-        }
+            tScore += numberofCubes * 4;
         return tScore;
     }
     /// <summary>

@@ -135,7 +135,7 @@ public static class DB
 	/// </summary>
 	public static void FindDoc( string key, string val, string collectionname,  System.Action<bool,JDOC,string > listener)
 	{
-		if(!string.IsNullOrEmpty(key)  && !string.IsNullOrEmpty(key))
+		if(!string.IsNullOrEmpty(key))
 		{
 			DBServices.FindDocumentByKeyValue(DBNAME,collectionname,key,val,new DBCallBack(listener));
 		}
@@ -145,7 +145,7 @@ public static class DB
 	/// </summary>
 	public static void FindDoc( string key, string val, string collectionname,  System.Action<JDOC > listener)
 	{
-		if(!string.IsNullOrEmpty(key)  && !string.IsNullOrEmpty(key))
+		if(!string.IsNullOrEmpty(key))
 		{
 			DBServices.FindDocumentByKeyValue(DBNAME,collectionname,key,val,new DBCallBack2(listener));
 		}

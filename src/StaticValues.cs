@@ -42,7 +42,7 @@ public class StaticValues : MonoBehaviour
     private const string lifeovertimekey = "cubeblastlifeovertimekey";
     private const string lifeKey = "CubeBlastLifeKey";
     public static int colorsCount=5;
-    public static int gameMode = 0;
+    public static int gameMode = GameMode.EASY;
     public static int gameType = 0;
     /// <summary>
     /// The first read seeds 3 lives and saves them, so a fresh install starts with 3.

@@ -66,7 +66,7 @@ public class ADMb : MonoBehaviour
 
 	public static void HideBanner()
 	{
-		if (gmobj != null && (gmobj != null))
+		if (gmobj != null)
 		{
 			ADMb me = gmobj.GetComponent<ADMb>();
 

@@ -17,18 +17,18 @@ public class BESTSCORE
 	{
 		get
 		{
-			string  t=gameName+"BESTSCORE";
-			if ( PlayerPrefs.HasKey (t))
+			string  key=gameName+"BESTSCORE";
+			if ( PlayerPrefs.HasKey (key))
 			{
-				return PlayerPrefs.GetInt (t);	
+				return PlayerPrefs.GetInt (key);	
 			}
 			else
 				return 0;
 		}
 		set
 		{
-			string t=gameName+"BESTSCORE";
-			PlayerPrefs.SetInt(t,value);
+			string key=gameName+"BESTSCORE";
+			PlayerPrefs.SetInt(key,value);
 			PlayerPrefs.Save();	
 		}
 	}
@@ -37,18 +37,18 @@ public class BESTSCORE
 	{
 		get
 		{
-			string t=gameName+"bestscoredocid";
-			if ( PlayerPrefs.HasKey(t))
+			string key=gameName+"bestscoredocid";
+			if ( PlayerPrefs.HasKey(key))
 			{
-				return PlayerPrefs.GetString(t);
+				return PlayerPrefs.GetString(key);
 			}
 			else 
 				return string.Empty;
 		}
 		set
 		{
-			string t=gameName+"bestscoredocid";
-			PlayerPrefs.SetString(t,value);
+			string key=gameName+"bestscoredocid";
+			PlayerPrefs.SetString(key,value);
 			PlayerPrefs.Save();
 		}
 	}
@@ -58,17 +58,17 @@ public class BESTSCORE
 		get
 		{
 
-			string name=gameName+"Records";
-			if ( PlayerPrefs.HasKey (name)) {
-				return PlayerPrefs.GetInt (name);
+			string key=gameName+"Records";
+			if ( PlayerPrefs.HasKey (key)) {
+				return PlayerPrefs.GetInt (key);
 			}
 			else
 				return 0;
 		}
 		set
 		{
-			string name=gameName+"Records";
-			PlayerPrefs.SetInt(name,value);
+			string key=gameName+"Records";
+			PlayerPrefs.SetInt(key,value);
 			PlayerPrefs.Save();
 		}
 	}

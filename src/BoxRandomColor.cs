@@ -21,7 +21,7 @@ public class BoxRandomColor : MonoBehaviour
 	private bool isGrounded;
 
 	private bool isVelocityZero;
-	private bool isVelocityZero2;
+	private bool wasVelocityZero;
 
 	/// <summary>
 	/// Drops a cube into a random column picked by scrt and may attach one bonus item.
@@ -374,9 +374,9 @@ public class BoxRandomColor : MonoBehaviour
 			isVelocityZero=true;
 		}
 
-		if(isVelocityZero2!=isVelocityZero)
+		if(wasVelocityZero!=isVelocityZero)
 		{
-			isVelocityZero2 = isVelocityZero;
+			wasVelocityZero = isVelocityZero;
 			if(isVelocityZero)
 			{
 				if(StaticValues.isNonStopMode)

@@ -18,12 +18,12 @@ public class CheckCubesToBlast : MonoBehaviour {
 
     /// <summary>
     /// Breadth-first flood through four neighbours, matching on equal names. A cube with no
-    /// matching neighbour leaves sameColored and tmp empty, so nothing blasts.
+    /// matching neighbour leaves sameColored and clearedSpots empty, so nothing blasts.
     /// </summary>
     public void OnCubeClicked(Collider c)
     {
 
-        List<POSnINDEX> tmp = new List<POSnINDEX>();
+        List<POSnINDEX> clearedSpots = new List<POSnINDEX>();
 
         sameColored = new List<Collider>();
 
@@ -75,10 +75,10 @@ public class CheckCubesToBlast : MonoBehaviour {
 
 			if (!StaticValues.isSoundMute)
 			{
-				GameObject goo = Instantiate(gmm.cubeCrushAudio);
-				goo.SetActive(true);
-				goo.GetComponent<AudioSource>().Play();
-				Destroy(goo, goo.GetComponent<AudioSource>().clip.length);
+				GameObject blastSound = Instantiate(gmm.cubeCrushAudio);
+				blastSound.SetActive(true);
+				blastSound.GetComponent<AudioSource>().Play();
+				Destroy(blastSound, blastSound.GetComponent<AudioSource>().clip.length);
 
 			}
 
@@ -86,24 +86,24 @@ public class CheckCubesToBlast : MonoBehaviour {
             // Score uses the group size; a five-cube group passes 5.
             gmm.ScoreCalculation(sameColored.Count);
             // c.name is the material index given in init, so it parses as an int.
-            List<GameObject> ge = gmm.instantEffects(int.Parse(c.name), sameColored.Count);
+            List<GameObject> effects = gmm.instantEffects(int.Parse(c.name), sameColored.Count);
             
             for (int j = 0; j < sameColored.Count; j++)
             {
                 // Effects are placed only when instantEffects returns exactly one per cube;
                 // otherwise the cubes just vanish.
-                if (ge.Count == sameColored.Count)
+                if (effects.Count == sameColored.Count)
                 {
 
-                    ge[j].transform.position = sameColored[j].transform.position;
-                    ge[j].SetActive(true);
+                    effects[j].transform.position = sameColored[j].transform.position;
+                    effects[j].SetActive(true);
                     
                 }
 
                 // Disabling runs the cube's OnDisable, which returns it to the pool.
                 sameColored[j].gameObject.SetActive(false);
 
-                tmp.Add(new POSnINDEX().InitData(sameColored[j].gameObject));
+                clearedSpots.Add(new POSnINDEX().InitData(sameColored[j].gameObject));
             }
 
             // The tapped cube is recorded for refill even if the flood never listed it.
@@ -111,7 +111,7 @@ public class CheckCubesToBlast : MonoBehaviour {
             {
             
 
-                tmp.Add(new POSnINDEX().InitData(c.gameObject));
+                clearedSpots.Add(new POSnINDEX().InitData(c.gameObject));
 
                 
             }
@@ -134,8 +134,8 @@ public class CheckCubesToBlast : MonoBehaviour {
         }
 
         
-        if (tmp.Count > 0)
-        StartCoroutine(gmm.CreateBoxesNormalMode(tmp));
+        if (clearedSpots.Count > 0)
+        StartCoroutine(gmm.CreateBoxesNormalMode(clearedSpots));
 
 
 

@@ -162,30 +162,30 @@ public static class DB
 	/// These overloads serialize the given data to JSON and merge it into the existing document
 	/// with that id.
 	/// </summary>
-	public static void AddUpdateKey(string collectionname, string doccid,Dictionary<string, string> datajson, System.Action<bool,JDOC,string > listener)
+	public static void AddUpdateKey(string collectionname, string docid,Dictionary<string, string> datajson, System.Action<bool,JDOC,string > listener)
 	{
-		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,doccid,JsonMapper.ToJson(datajson),new DBCallBack(listener));
+		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,docid,JsonMapper.ToJson(datajson),new DBCallBack(listener));
 	}
 	/// <summary>
 	/// Fire-and-forget: the callback has no listener, so the result is dropped.
 	/// </summary>
-	public static void AddUpdateKey(string collectionname,  string doccid, Hashtable datajson)
+	public static void AddUpdateKey(string collectionname,  string docid, Hashtable datajson)
 	{
-		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,doccid,JsonMapper.ToJson(datajson),new DBCallBack());
+		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,docid,JsonMapper.ToJson(datajson),new DBCallBack());
 	}
-	public static void AddUpdateKey(string collectionname,  string doccid, Hashtable datajson, System.Action<bool,JDOC,string > listener)
+	public static void AddUpdateKey(string collectionname,  string docid, Hashtable datajson, System.Action<bool,JDOC,string > listener)
 	{
-		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,doccid,JsonMapper.ToJson(datajson),new DBCallBack(listener));
-	}
-	
-	public static void AddUpdateKey ( string collectionname, string doccid, string datajson, System.Action<bool,JDOC,string > listener)
-	{
-		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,doccid,datajson,new DBCallBack(listener));
+		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,docid,JsonMapper.ToJson(datajson),new DBCallBack(listener));
 	}
 	
-	public static void AddUpdateKey ( string collectionname, string doccid, Dictionary<string, string> datajson)
+	public static void AddUpdateKey ( string collectionname, string docid, string datajson, System.Action<bool,JDOC,string > listener)
 	{
-		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,doccid,JsonMapper.ToJson(datajson),new DBCallBack());
+		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,docid,datajson,new DBCallBack(listener));
+	}
+	
+	public static void AddUpdateKey ( string collectionname, string docid, Dictionary<string, string> datajson)
+	{
+		DBServices.AddOrUpdateKeys(DB.DBNAME,collectionname,docid,JsonMapper.ToJson(datajson),new DBCallBack());
 	}
 	public static void CreateDoc ( string collectionname, Dictionary<string, string> datajson, System.Action<bool,JDOC,string > listener)
 	{
@@ -229,9 +229,9 @@ public class DBCallBack : App42CallBack
 	{
 		
 	}
-	public DBCallBack ( System.Action<bool,JDOC,string> callbacck)
+	public DBCallBack ( System.Action<bool,JDOC,string> callback)
 	{
-		listener = callbacck;
+		listener = callback;
 	}
 	public void OnSuccess(object response)
 	{
@@ -262,9 +262,9 @@ public class DBCallBack2 : App42CallBack
 	{
 		
 	}
-	public DBCallBack2 ( System.Action<JDOC> callbacck)
+	public DBCallBack2 ( System.Action<JDOC> callback)
 	{
-		listener = callbacck;
+		listener = callback;
 	}
 	public void OnSuccess(object response)
 	{
@@ -299,9 +299,9 @@ public class UserCountCallBack : App42CallBack
 	{
 		
 	}
-	public UserCountCallBack ( System.Action<bool,string,int> tmp)
+	public UserCountCallBack ( System.Action<bool,string,int> callback)
 	{
-		listener = tmp;
+		listener = callback;
 	}
 	public void OnSuccess(object response)
 	{
@@ -326,9 +326,9 @@ public class UserSearchCallBack : App42CallBack
 	{
 		
 	}
-	public UserSearchCallBack ( System.Action<bool,string> tmp)
+	public UserSearchCallBack ( System.Action<bool,string> callback)
 	{
-		listener = tmp;
+		listener = callback;
 	}
 	public void OnSuccess(object response)
 	{
@@ -353,9 +353,9 @@ public class LoginCallBack : App42CallBack
 	{
 		
 	}
-	public LoginCallBack ( System.Action<bool,string> tmp)
+	public LoginCallBack ( System.Action<bool,string> callback)
 	{
-		listener = tmp;
+		listener = callback;
 	}
 	public void OnSuccess(object response)
 	{
@@ -384,9 +384,9 @@ public class UserCreateCallBack : App42CallBack
 	{
 		
 	}
-	public UserCreateCallBack ( System.Action<bool,string> tmp)
+	public UserCreateCallBack ( System.Action<bool,string> callback)
 	{
-		listener = tmp;
+		listener = callback;
 	}
 	public void OnSuccess(object response)
 	{
@@ -421,9 +421,9 @@ public class DBListCallBack : App42CallBack
 	{
 		
 	}
-	public DBListCallBack ( System.Action<bool,List<JDOC>,string> callbacck)
+	public DBListCallBack ( System.Action<bool,List<JDOC>,string> callback)
 	{
-		listener = callbacck;
+		listener = callback;
 	}
 	public void OnSuccess(object response)
 	{

@@ -49,7 +49,7 @@ public class GMM : MonoBehaviour {
 
 	public List<int> xposListIndexes;
 
-	List<float> xposlisttmp1;
+	List<float> columnXPositions;
 	List<float> destroyedCubePositions;
 
 	public GameObject boxObj;
@@ -76,7 +76,7 @@ public class GMM : MonoBehaviour {
 	public	float waitTime=0.5f;
 
 	public void CreateGrideBoxes(){
-		List<float> xpos = new List<float>(xposlisttmp1);
+		List<float> xpos = new List<float>(columnXPositions);
 
 		List<float> ypos = new List<float>();
 		float fixedz = baseObject.position.z;
@@ -135,13 +135,13 @@ public class GMM : MonoBehaviour {
 			xposListIndexes = new List<int> ();
 		}
 		if (xposListIndexes.Count == 0) {
-			for (int i = 0; i < xposlisttmp1.Count; i++) {
+			for (int i = 0; i < columnXPositions.Count; i++) {
 				xposListIndexes.Add (i);
 			}
 		} 
 		float retvalue = 0.0f;
 		int selctedIndex= UnityEngine.Random.Range (0, xposListIndexes.Count);
-		retvalue=xposlisttmp1 [xposListIndexes[selctedIndex]];
+		retvalue=columnXPositions [xposListIndexes[selctedIndex]];
 		positionIndex = xposListIndexes [selctedIndex];
 		xposListIndexes.RemoveAt (selctedIndex);
 		return retvalue;
@@ -179,12 +179,12 @@ public class GMM : MonoBehaviour {
 			}
 		}
 		int selctedIndex1= UnityEngine.Random.Range (0, cubematNames.Count);
-		int va = cubematNames [selctedIndex1];
+		int colorIndex = cubematNames [selctedIndex1];
 		// Remove deletes the first entry equal to the drawn value, not the entry at the drawn
 		// index; with duplicates in the bag both leave the same counts.
-		cubematNames.Remove (va);
+		cubematNames.Remove (colorIndex);
 
-		return va;
+		return colorIndex;
 	}
 
 
@@ -248,12 +248,12 @@ public class GMM : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// cntt is the number of cubes cleared; the points come from Stats.CalculateScore. LastScore
+	/// count is the number of cubes cleared; the points come from Stats.CalculateScore. LastScore
 	/// and Best are written to PlayerPrefs on every call.
 	/// </summary>
-	public void ScoreCalculation(int cntt){
+	public void ScoreCalculation(int count){
 		
-		score = score+(Stats.CalculateScore (cntt ));
+		score = score+(Stats.CalculateScore (count ));
 
 		scoretextobj.text = "Score : " + score.ToString ();
 
@@ -279,33 +279,33 @@ public class GMM : MonoBehaviour {
 	/// its column, stacked one cube width higher than the previous one so they land in order. The
 	/// list passed in is emptied.
 	/// </summary>
-	public IEnumerator CreateBoxesNormalMode(List<POSnINDEX> tmpt){
+	public IEnumerator CreateBoxesNormalMode(List<POSnINDEX> clearedSpots){
 		if (!StaticValues.isNonStopMode) {
 
 			float starty = top.y;
-			int cntt = 0;
-			while (tmpt.Count > 0) {
-				int tmpindx = UnityEngine.Random.Range (0, tmpt.Count);
+			int count = 0;
+			while (clearedSpots.Count > 0) {
+				int spotIndex = UnityEngine.Random.Range (0, clearedSpots.Count);
 
 
-				POSnINDEX tmp = tmpt [tmpindx];
+				POSnINDEX spot = clearedSpots [spotIndex];
 				Vector3 ps = startCubepos;
 
 				// With cubeWidth 0.6 the third replacement starts 1.2 above the top of the view.
-				ps.y = starty + (cntt*cubeWidth);
-				cntt++;
-				ps.x = tmp.xposition;
-				tmpt.RemoveAt (tmpindx);
+				ps.y = starty + (count*cubeWidth);
+				count++;
+				ps.x = spot.xposition;
+				clearedSpots.RemoveAt (spotIndex);
 
 				// A random pooled cube is taken out of boxesPool and tracked in liveCubes; an
 				// empty pool makes Random.Range return 0 and the index fails.
-				GameObject gmtst = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
-				if (!liveCubes.Contains (gmtst)) {
-					liveCubes.Add (gmtst);
+				GameObject cube = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
+				if (!liveCubes.Contains (cube)) {
+					liveCubes.Add (cube);
 				}
-				boxesPool.Remove (gmtst);
-				gmtst.transform.position = ps;
-				gmtst.GetComponent<BoxRandomColor> ().init3 (tmp.xIndex);
+				boxesPool.Remove (cube);
+				cube.transform.position = ps;
+				cube.GetComponent<BoxRandomColor> ().init3 (spot.xIndex);
 				yield return new WaitForSeconds(0.01f);
 			}
 		}
@@ -322,13 +322,13 @@ public class GMM : MonoBehaviour {
 		
 			for (int j = 0; j < grideboxes1[i].Boundbox.Length; j++) {
 
-				GameObject gmtst = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
-				if (!liveCubes.Contains (gmtst)) {
-					liveCubes.Add (gmtst);
+				GameObject cube = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
+				if (!liveCubes.Contains (cube)) {
+					liveCubes.Add (cube);
 				}
-				boxesPool.Remove (gmtst);
-				gmtst.transform.position = startCubepos;
-				gmtst.GetComponent<BoxRandomColor> ().init2 (i, j, grideboxes1[i].Boundbox[j].center);
+				boxesPool.Remove (cube);
+				cube.transform.position = startCubepos;
+				cube.GetComponent<BoxRandomColor> ().init2 (i, j, grideboxes1[i].Boundbox[j].center);
 			}
 		}
 	
@@ -345,27 +345,27 @@ public class GMM : MonoBehaviour {
 						// The first draw refills an empty position bag, and the loop ends when init
 						// has emptied it again, so each row drops one cube per column.
 						do {
-							GameObject gmtst = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
-							if (!liveCubes.Contains (gmtst)) {
-								liveCubes.Add (gmtst);
+							GameObject cube = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
+							if (!liveCubes.Contains (cube)) {
+								liveCubes.Add (cube);
 							}
-							boxesPool.Remove (gmtst);
-							gmtst.transform.position = startCubepos;
-							gmtst.GetComponent<BoxRandomColor> ().init ();
+							boxesPool.Remove (cube);
+							cube.transform.position = startCubepos;
+							cube.GetComponent<BoxRandomColor> ().init ();
 							yield return new WaitForSeconds (0.035f);
 						} while (xposListIndexes.Count > 0);
 						yield return new WaitForSeconds (boxCreationSpeed2);
 
 
 					} else {
-						GameObject gmtst = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
+						GameObject cube = boxesPool [UnityEngine.Random.Range (0, boxesPool.Count)];
 
-							gmtst.transform.position = startCubepos;
-						if (!liveCubes.Contains (gmtst)) {
-							liveCubes.Add (gmtst);
+							cube.transform.position = startCubepos;
+						if (!liveCubes.Contains (cube)) {
+							liveCubes.Add (cube);
 						}
-							boxesPool.Remove (gmtst);
-						gmtst.GetComponent<BoxRandomColor> ().init ();
+							boxesPool.Remove (cube);
+						cube.GetComponent<BoxRandomColor> ().init ();
 			
 					
 						yield return new WaitForSeconds(waitTime);
@@ -417,8 +417,8 @@ public class GMM : MonoBehaviour {
 		destroyedCubes.Add (sclickedCube);
 
 		Collider tmp = sclickedCube;
-		List<POSnINDEX> tmpt = new List<POSnINDEX>();
-		tmpt.Add (new POSnINDEX ().InitData (tmp.gameObject));
+		List<POSnINDEX> clearedSpots = new List<POSnINDEX>();
+		clearedSpots.Add (new POSnINDEX ().InitData (tmp.gameObject));
 		while(sclickedCube!=null){
 
 			Ray rr = new Ray (sclickedCube.transform.position, sclickedCube.transform.up*-1);
@@ -428,7 +428,7 @@ public class GMM : MonoBehaviour {
 				// it cannot hit the same cube again.
 				hit.transform.gameObject.layer=0;
 				destroyedCubes.Add (hit.collider);
-				tmpt.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
+				clearedSpots.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
 				sclickedCube = hit.collider;
 			} else {
 				sclickedCube = null;
@@ -457,7 +457,7 @@ public class GMM : MonoBehaviour {
 			if (Physics.Raycast (rr, out hit, 20f, cubeHitLayer)) {
 				hit.transform.gameObject.layer=0;
 				destroyedCubes.Add (hit.collider);
-				tmpt.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
+				clearedSpots.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
 				sclickedCube = hit.collider;
 			} else {
 				sclickedCube = null;
@@ -477,8 +477,8 @@ public class GMM : MonoBehaviour {
 		// destroyedCubes started with the tapped bonus cube, so it is already counted.
 		ScoreCalculation (totalScore );
 
-		if (tmpt.Count > 0) {
-			StartCoroutine (CreateBoxesNormalMode (tmpt));
+		if (clearedSpots.Count > 0) {
+			StartCoroutine (CreateBoxesNormalMode (clearedSpots));
 		}
 	}
 
@@ -572,8 +572,8 @@ public class GMM : MonoBehaviour {
 		destroyedCubes = new List<Collider>();
 		destroyedCubes.Add (sclickedCube);
 		Collider tmp = sclickedCube;
-		List<POSnINDEX> tmpt = new List<POSnINDEX>();
-		tmpt.Add (new POSnINDEX ().InitData (tmp.gameObject));
+		List<POSnINDEX> clearedSpots = new List<POSnINDEX>();
+		clearedSpots.Add (new POSnINDEX ().InitData (tmp.gameObject));
 		while(sclickedCube!=null){
 
 			Ray rr = new Ray (sclickedCube.transform.position, sclickedCube.transform.right*-1);
@@ -581,7 +581,7 @@ public class GMM : MonoBehaviour {
 			if (Physics.Raycast (rr, out hit, 20f, cubeHitLayer)) {
 				hit.transform.gameObject.layer=0;
 				destroyedCubes.Add (hit.collider);
-				tmpt.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
+				clearedSpots.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
 				sclickedCube = hit.collider;
 			} else {
 				sclickedCube = null;
@@ -608,7 +608,7 @@ public class GMM : MonoBehaviour {
 			if (Physics.Raycast (rr, out hit, 20f, cubeHitLayer)) {
 				hit.transform.gameObject.layer=0;
 				destroyedCubes.Add (hit.collider);
-				tmpt.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
+				clearedSpots.Add (new POSnINDEX ().InitData (hit.collider.gameObject));
 				sclickedCube = hit.collider;
 			} else {
 				sclickedCube = null;
@@ -632,8 +632,8 @@ public class GMM : MonoBehaviour {
 		}
 		ScoreCalculation (totalScore );
 
-		if (tmpt.Count > 0) {
-			StartCoroutine (CreateBoxesNormalMode (tmpt));
+		if (clearedSpots.Count > 0) {
+			StartCoroutine (CreateBoxesNormalMode (clearedSpots));
 		}
 	}
 
@@ -714,7 +714,7 @@ public class GMM : MonoBehaviour {
 		rangedBonusSound2.Play();
 		}
 		yield return new WaitForSeconds(0.2f);
-		List<POSnINDEX> tmpt = new List<POSnINDEX>();
+		List<POSnINDEX> clearedSpots = new List<POSnINDEX>();
 		cl.gameObject.SetActive(false);
 
 		if (colorsToDestroy.Count > 0) {
@@ -722,12 +722,12 @@ public class GMM : MonoBehaviour {
 			for (int i = 0; i < colorsToDestroy.Count; i++) {
 				if (colorsToDestroy [i] != null) {
 					colorsToDestroy [i].SetActive (false);
-					tmpt.Add (new POSnINDEX ().InitData (colorsToDestroy [i]));
+					clearedSpots.Add (new POSnINDEX ().InitData (colorsToDestroy [i]));
 				}
 			}
 		}
-		if (tmpt.Count > 0) {
-			StartCoroutine (CreateBoxesNormalMode (tmpt));
+		if (clearedSpots.Count > 0) {
+			StartCoroutine (CreateBoxesNormalMode (clearedSpots));
 		}
 	
 	}
@@ -761,9 +761,9 @@ public class GMM : MonoBehaviour {
 
 	public void ApplyColoredBonus(Collider cl)
 	{
-		int cntt=0;
+		int count=0;
 
-		List<POSnINDEX> tmpt = new List<POSnINDEX>();
+		List<POSnINDEX> clearedSpots = new List<POSnINDEX>();
 		int indx = int.Parse (cl.name);
 
 		List<Vector3> vtr = new List<Vector3> ();
@@ -779,11 +779,11 @@ public class GMM : MonoBehaviour {
 							vtr.Add (liveCubes [i].transform.position);
 					
 							ltobj.Add (liveCubes [i]);
-							tmpt.Add (new POSnINDEX ().InitData (liveCubes [i]));
+							clearedSpots.Add (new POSnINDEX ().InitData (liveCubes [i]));
 							}
 						}
 					}else if(liveCubes[i]==cl.gameObject){
-						tmpt.Add (new POSnINDEX ().InitData (liveCubes [i]));
+						clearedSpots.Add (new POSnINDEX ().InitData (liveCubes [i]));
 					}
 				}
 			}
@@ -791,7 +791,7 @@ public class GMM : MonoBehaviour {
 
 
 		if (ltobj.Count > 0) {
-			cntt=cntt+ltobj.Count;
+			count=count+ltobj.Count;
 			for (int i = 0; i < ltobj.Count; i++) {
 				
 		
@@ -811,9 +811,9 @@ public class GMM : MonoBehaviour {
 		}
 		cl.gameObject.SetActive (false);
 
-		ScoreCalculation (cntt+1);
-		if (tmpt.Count > 0) {
-			StartCoroutine (CreateBoxesNormalMode (tmpt));
+		ScoreCalculation (count+1);
+		if (clearedSpots.Count > 0) {
+			StartCoroutine (CreateBoxesNormalMode (clearedSpots));
 		}
 	}
 
@@ -838,10 +838,10 @@ public class GMM : MonoBehaviour {
 		}
 	}
 	public void FillPositions(){
-		if (xposlisttmp1 == null) {
-			xposlisttmp1 = new List<float> ();
+		if (columnXPositions == null) {
+			columnXPositions = new List<float> ();
 		}
-		if (xposlisttmp1.Count == 0) {
+		if (columnXPositions.Count == 0) {
 		
 			float wid = Vector3.Distance (left, right);
 		
@@ -852,7 +852,7 @@ public class GMM : MonoBehaviour {
 				// Column centre: left edge, half a cube, then one cube plus one gap per earlier
 				// column.
 				float xpos = (left.x + (0.5f * cubeWidth) + (x * spaceing) + (x * cubeWidth));
-				xposlisttmp1.Add (xpos);
+				columnXPositions.Add (xpos);
 			}
 		}
 	}
@@ -860,54 +860,54 @@ public class GMM : MonoBehaviour {
 	public static int GetBest(bool ishard){
 		// Keys are per mode: non-stop mode uses "hard", normal uses "easy", matching Best and
 		// LastScore.
-		string ss = "best" + (ishard?"hard":"easy");
+		string key = "best" + (ishard?"hard":"easy");
 
 
-		if (PlayerPrefs.HasKey (ss)) {
-			return PlayerPrefs.GetInt (ss);
+		if (PlayerPrefs.HasKey (key)) {
+			return PlayerPrefs.GetInt (key);
 		} else {
 			return 0;
 		}
 	}
 
 	public static int GetLastScore(bool ishard){
-		string ss = "LastScore" + (ishard?"hard":"easy");
+		string key = "LastScore" + (ishard?"hard":"easy");
 
 
-		if (PlayerPrefs.HasKey (ss)) {
-			return PlayerPrefs.GetInt (ss);
+		if (PlayerPrefs.HasKey (key)) {
+			return PlayerPrefs.GetInt (key);
 		} else {
 			return 0;
 		}
 	}
 	public static int LastScore{
 		get{
-			string ss = "LastScore" + (StaticValues.isNonStopMode?"hard":"easy");
-			if (PlayerPrefs.HasKey (ss)) {
-				return PlayerPrefs.GetInt (ss);
+			string key = "LastScore" + (StaticValues.isNonStopMode?"hard":"easy");
+			if (PlayerPrefs.HasKey (key)) {
+				return PlayerPrefs.GetInt (key);
 			} else {
 				return 0;
 			}
 		}
 		set{
-			string ss = "LastScore" + (StaticValues.isNonStopMode?"hard":"easy");
-			PlayerPrefs.SetInt (ss, value);
+			string key = "LastScore" + (StaticValues.isNonStopMode?"hard":"easy");
+			PlayerPrefs.SetInt (key, value);
 			PlayerPrefs.Save ();
 		}
 	}
 
 	public static int Best{
 		get{
-			string ss = "best" + (StaticValues.isNonStopMode?"hard":"easy");
-			if (PlayerPrefs.HasKey (ss)) {
-				return PlayerPrefs.GetInt (ss);
+			string key = "best" + (StaticValues.isNonStopMode?"hard":"easy");
+			if (PlayerPrefs.HasKey (key)) {
+				return PlayerPrefs.GetInt (key);
 			} else {
 				return 0;
 			}
 		}
 		set{
-			string ss = "best" + (StaticValues.isNonStopMode?"hard":"easy");
-			PlayerPrefs.SetInt (ss, value);
+			string key = "best" + (StaticValues.isNonStopMode?"hard":"easy");
+			PlayerPrefs.SetInt (key, value);
 			PlayerPrefs.Save ();
 		}
 	}

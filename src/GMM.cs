@@ -225,8 +225,8 @@ public class GMM : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Live cubes are only hidden, not returned to boxesPool, and the non-stop spawner is restarted
-	/// whatever mode is active.
+	/// Hiding the live cubes returns them to boxesPool through OnDisable, and the non-stop spawner
+	/// is restarted whatever mode is active.
 	/// </summary>
 	public  void RestartTheGame(){
 		while (liveCubes.Count > 0) {
